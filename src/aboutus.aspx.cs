@@ -1,0 +1,22 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Security.Cryptography;
+using System.Xml.XPath;
+using System.Data.OleDb;
+using ShopzillaAPI.classes;
+
+namespace ShopzillaAPI
+{
+    public partial class aboutus : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}
