@@ -20,7 +20,7 @@ namespace ShopzillaAPI.classes
         public static string ShopzillaPublisherID = "YOUR_PUBLISHER_ID";
 
         //Xml URL
-        public static string ShopzillaCatalog = "http://catalog.bizrate.com/services/catalog/v1/us/";
+        public static string ShopzillaCatalog = System.Configuration.ConfigurationManager.AppSettings["ShopzillaCatalog"];
 
         //Product Catalogs
         public static string ShopzillaProductCatalog = "product?apiKey=";

@@ -1,0 +1,1 @@
+<%@ Application Inherits="ShopzillaAPI.Global" Language="C#" %>
