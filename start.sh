@@ -9,9 +9,9 @@ mkdir -p .run
 dotnet build src/ShopzillaAPI.csproj -nologo -v q
 [ -f src/App_Data/APIDB.db ] || sqlite3 src/App_Data/APIDB.db < src/App_Data/APIDB.sql
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
-python3 stubs/catalog/catalog.py 8081 &
+python3 stubs/catalog/catalog.py 8081 > .run/catalog.log 2>&1 &
 python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:25 > .run/smtp.log 2>&1 &
 fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 > .run/site.log 2>&1 &
-nginx -p "$PWD" -c conf/nginx.conf -g 'daemon off;' &
+nginx -p "$PWD" -c conf/nginx.conf -g 'daemon off;' & 
 echo "Site on http://localhost/"
 wait

@@ -174,6 +174,7 @@ namespace ShopzillaAPI
                 }
 
             }
+            rdr.Close();
 
 
             SubCategories += @"</table>";

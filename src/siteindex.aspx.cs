@@ -256,6 +256,7 @@ namespace ShopzillaAPI
 
 
             }
+            xmlReader.Close();
 
             MyReturn  = MyReturn + "</table>";
 

@@ -104,6 +104,7 @@ namespace ShopzillaAPI
                         
                     }
                 }
+                xmlTR.Close();
 
 
 

@@ -20,7 +20,7 @@ namespace SiteTests
         public Site()
         {
             File.Delete(Path.Combine(Root, "src/App_Data/APIDB.db"));
-            process = Process.Start(new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root, RedirectStandardOutput = true });
+            process = Process.Start(new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root });
             var browser = new Browser();
             for (var tries = 0; ; tries++)
             {
