@@ -46,11 +46,9 @@ namespace ShopzillaAPI
 
                 target = "ke" + target;
                 // After splitting, a marker is followed by its value: "ke~tv~mi~10" gives ke, tv,
-                // mi, 10. A value spelled like a marker is also read as a marker on the next pass.
+                // mi, 10. Markers stand in the even slots only, each with the value after it.
                 string[] keyval = target.Split('~');
-                // A marker in the last slot reads keyval[i + 1] past the end of the array and
-                // throws.
-                for (int i = 0; i < keyval.Count(); i++)
+                for (int i = 0; i + 1 < keyval.Count(); i += 2)
                 {
                     if (keyval[i].Trim() == "ke")
                     {

@@ -1013,7 +1013,7 @@ namespace ShopzillaAPI
                 strTemp += "<a href='" + HttpUtility.HtmlAttributeEncode(totalResultsLink2) + "'><img src=images/Pagination/paginationPrevious.gif></a>" + "&#32;";
                 strTemp += "<a href='" + HttpUtility.HtmlAttributeEncode(totalResultsLink1) + "'><img src=images/Pagination/paginationNext.gif></a>" + "&#32;";
                 strTemp += "<a href='" + HttpUtility.HtmlAttributeEncode(totalResultsLink3) + "'><img src=images/Pagination/paginationLast.gif></a>" + "&#32;";
-				iPages = Convert.ToInt32(iProductCount / iCountRecords);
+				iPages = Convert.ToInt32((iProductCount + iCountRecords - 1) / iCountRecords);
 				if(iPages == 0)
 					iPages = 1;
                 strTemp += "&nbsp;&nbsp;&nbsp;&nbsp;Page&nbsp;&nbsp;" + (Convert.ToInt32(iStartNum / iCountRecords) + 1).ToString() + "&nbsp;&nbsp;of&nbsp;&nbsp;" + iPages.ToString() + "&nbsp;&nbsp;Pages";
