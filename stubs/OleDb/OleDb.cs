@@ -41,6 +41,18 @@ namespace System.Data.OleDb
         protected override DbCommand CreateDbCommand() { return new OleDbCommand { Connection = this }; }
     }
 
+    // '?' parameters all share one name, which SQLite's collection would let replace each other: they are
+    // added without a name.
+    public sealed class OleDbParameterCollection
+    {
+        readonly SqliteParameterCollection parameters;
+
+        internal OleDbParameterCollection(SqliteParameterCollection parameters) { this.parameters = parameters; }
+
+        public void Clear() { parameters.Clear(); }
+        public void AddWithValue(string parameterName, object value) { parameters.Add(new SqliteParameter { Value = value }); }
+    }
+
     public sealed class OleDbCommand : DbCommand
     {
         readonly SqliteCommand inner = new SqliteCommand();
@@ -52,7 +64,7 @@ namespace System.Data.OleDb
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get { return inner.UpdatedRowSource; } set { inner.UpdatedRowSource = value; } }
         public new OleDbConnection Connection { get { return connection; } set { connection = value; } }
-        public new SqliteParameterCollection Parameters { get { return inner.Parameters; } }
+        public new OleDbParameterCollection Parameters { get { return new OleDbParameterCollection(inner.Parameters); } }
         protected override DbConnection DbConnection { get { return connection; } set { connection = (OleDbConnection)value; } }
         protected override DbParameterCollection DbParameterCollection { get { return inner.Parameters; } }
         protected override DbTransaction DbTransaction { get { return inner.Transaction; } set { inner.Transaction = (SqliteTransaction)value; } }
