@@ -45,6 +45,12 @@ namespace SiteTests
             var cameras = Regex.Match(browser.Html, "<option value=\"(\\d+)\">Cameras</option>").Groups[1].Value;
             browser.Post("UPButton", ("SubCatDropDownList", cameras));
             Assert.Contains("<li><a href='/ke~Cameras~ca~403000.aspx'>Cameras</a></li><li><a href='/ke~Headphones~ca~402000.aspx'>Headphones</a></li>", Menu(browser.Get("/")));
+            browser.Get("/admin.aspx");
+            browser.Post("MenuLinkButton");
+            browser.Post("NameDropDownList", ("NameDropDownList", "1"));
+            cameras = Regex.Match(browser.Html, "<option value=\"(\\d+)\">Cameras</option>").Groups[1].Value;
+            browser.Post("DownButton", ("SubCatDropDownList", cameras));
+            Assert.Contains("<li><a href='/ke~Headphones~ca~402000.aspx'>Headphones</a></li><li><a href='/ke~Cameras~ca~403000.aspx'>Cameras</a></li>", Menu(browser.Get("/")));
 
             browser.Get("/admin.aspx");
             browser.Post("MenuLinkButton");
