@@ -44,6 +44,8 @@ namespace SiteTests
             html = browser.Get("/ke~tv~mi~300~ma~400.aspx");
             Assert.Contains(">Tv:  5 Products<", html);
             Assert.All(LowestPrices(html), price => Assert.InRange(price, 300m, 400m));
+            Assert.Contains(">Tv:  3 Products<", browser.Get("/ke~tv~me~m4.aspx"));
+            Assert.Contains(">Sony:  1 Products<", browser.Get("/ke~sony~ca~403000.aspx"));
         }
 
         [Fact]
