@@ -140,6 +140,7 @@ namespace SiteTests
         public void GoogleViewShowsAnalyticsAndSitemapAndLogoutEndsTheLogin()
         {
             var browser = LoggedIn();
+            Assert.Contains("The front page shows the top categories", browser.Post("FrontPageButton"));
             var html = browser.Post("GoogleButton");
             Assert.Contains("&lt;script type=&quot;text/javascript&quot;&gt;", html);
             Assert.Contains("<a id=\"ctl00_Body_SitemapLink\" href=\"http://localhost/sitemap.ashx\">http://localhost/sitemap.ashx</a>", html);
