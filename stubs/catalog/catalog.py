@@ -90,12 +90,11 @@ def product_xml(base, item, with_offers):
 
 
 def attributes_xml(items):
-    names, counts = {}, {}
+    names = {}
     for item in items:
         for name, value in item['attrs'].items():
-            names.setdefault(name, {})
-            counts[(name, value)] = counts.get((name, value), 0) + 1
-            names[name][value] = counts[(name, value)]
+            values = names.setdefault(name, {})
+            values[value] = values.get(value, 0) + 1
     xml = ''
     for name in sorted(names):
         values = ''.join('<AttributeValue id="%s"><name>%s</name><count>%d</count></AttributeValue>' % (
