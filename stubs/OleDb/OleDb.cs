@@ -2,7 +2,7 @@
 // not implement. These classes are compiled with the site and take the place of System.Data's
 // System.Data.OleDb; OleDbFactory is registered in web.config for SqlDataSource. All work is handed on
 // to SQLite through Mono.Data.Sqlite: '?' parameters bind by position whatever their names, and
-// integers that fit come back as Int32, as Access's Long Integer does.
+// ExecuteScalar returns integers that fit as Int32, as Access's Long Integer does.
 using System.Data.Common;
 using Mono.Data.Sqlite;
 
