@@ -140,7 +140,7 @@ namespace ShopzillaAPI
 
                 target = "cat" + target;
                 string[] keyval = target.Split('~');
-                for (int i = 0; i < keyval.Count(); i++)
+                for (int i = 0; i + 1 < keyval.Count(); i += 2)
                 {
                     if(keyval[i].Trim() == "cat")
                     {

@@ -32,7 +32,7 @@ namespace ShopzillaAPI
             MyConnection.Open();
             string DBPassword = MyCommand.ExecuteScalar().ToString();
             MyConnection.Close();
-            if (DBPassword == PasswordTextBox.Text)
+            if (PasswordHash.Verify(PasswordTextBox.Text, DBPassword))
             {
 
                 HttpContext.Current.Session["Login"] = "1";

@@ -114,7 +114,7 @@ namespace ShopzillaAPI
 
             string sourceURL = GlobalDef.ShopzillaCatalog + GlobalDef.ShopzillaTaxonomyCatalog + GlobalDef.ShopzillaAPIKey + "&publisherId=" + GlobalDef.ShopzillaPublisherID + "&categoryId=" + category+"&sort=name_asc";
 
-            XmlTextReader rdr = new XmlTextReader(sourceURL);
+            using XmlTextReader rdr = new XmlTextReader(sourceURL);
             rdr.DtdProcessing = DtdProcessing.Ignore;
 
             // start a new Table
@@ -161,7 +161,7 @@ namespace ShopzillaAPI
                     NewCategory = NewCategory.Replace("---", "-");
                     NewCategory = NewCategory.Replace("--", "-");
 
-                    SubCategories += @"<td  width='250'><strong><a href='/ke~" + NewCategory + "~ca~" + CategoryID + ".aspx'>" + ReadCategoryName + "</a></strong></td>";
+                    SubCategories += @"<td  width='250'><strong><a href='/ke~" + HttpUtility.HtmlAttributeEncode(NewCategory) + "~ca~" + HttpUtility.HtmlAttributeEncode(CategoryID) + ".aspx'>" + HttpUtility.HtmlEncode(ReadCategoryName) + "</a></strong></td>";
 
                     col++;
 
@@ -174,7 +174,6 @@ namespace ShopzillaAPI
                 }
 
             }
-            rdr.Close();
 
 
             SubCategories += @"</table>";

@@ -122,7 +122,7 @@ namespace ShopzillaAPI
             oleDbCmd.CommandType = CommandType.Text;
             oleDbCmd.Connection = oleDbConn;
             oleDbConn.Open();
-            int id = (int)oleDbCmd.ExecuteScalar();
+            int id = (oleDbCmd.ExecuteScalar() as int?) ?? 0;
             id++;
             oleDbConn.Close();
             string parentid = NameDropDownList.SelectedValue;
@@ -157,6 +157,8 @@ namespace ShopzillaAPI
 
         protected void DeleteButton_Click(object sender, EventArgs e)
         {
+            if (NameDropDownList.SelectedValue == "0")
+                return;
             ConnectionStringSettings APIDB_ConnectionString = ConfigurationManager.ConnectionStrings["APIDB"];
             OleDbConnection oleDbConn = new OleDbConnection(APIDB_ConnectionString.ConnectionString);
             OleDbCommand oleDbCmd = new OleDbCommand();
@@ -663,12 +665,12 @@ namespace ShopzillaAPI
             oleDbCmd.CommandType = CommandType.Text;
             oleDbCmd.Connection = oleDbConn;
             string currentpw = CurrentPasswordTextBox.Text;
-            if (currentpw == txt)
+            if (PasswordHash.Verify(currentpw, txt))
             {
                 if (NewPasswordTextBox.Text == New2PasswordTextBox.Text)
                 {
                     oleDbCmd.CommandText = "UPDATE Pass SET [Pass] = ?";
-                    oleDbCmd.Parameters.AddWithValue("?", NewPasswordTextBox.Text);
+                    oleDbCmd.Parameters.AddWithValue("?", PasswordHash.Hash(NewPasswordTextBox.Text));
                     oleDbConn.Open();
                     oleDbCmd.ExecuteNonQuery();
                     oleDbConn.Close();

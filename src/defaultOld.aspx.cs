@@ -26,6 +26,7 @@ namespace ShopzillaAPI
             string path2 = Server.MapPath("Controls/Cover/index.html");
             StreamReader sr2 = File.OpenText(path2);
             strContents = sr2.ReadToEnd();
+            sr2.Close();
             ta.InnerHtml = strContents;
             DefaultPagePlaceHolder.Controls.Add(ta);
 
@@ -36,7 +37,7 @@ namespace ShopzillaAPI
              ConnectionStringSettings ConnSettings = ConfigurationManager.ConnectionStrings["APIDB"];
 
 
-             OleDbConnection conn = new OleDbConnection(ConnSettings.ConnectionString);
+             using OleDbConnection conn = new OleDbConnection(ConnSettings.ConnectionString);
 
 
              OleDbCommand SelCommand = new OleDbCommand();

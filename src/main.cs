@@ -264,7 +264,7 @@ namespace ShopzillaAPI
              string sessionKeyword = string.Empty;
              string myStart = string.Empty;
              
-             OleDbConnection oConn = new OleDbConnection(ConnString.ConnectionString);
+             using OleDbConnection oConn = new OleDbConnection(ConnString.ConnectionString);
              
             OleDbCommand cmdOleDbCommand = new OleDbCommand();
             cmdOleDbCommand.CommandType = CommandType.Text;
@@ -891,7 +891,7 @@ namespace ShopzillaAPI
                     }
                     catch
                     {
-                        myMerchnantName = "images/noimage_110x28.jpg";
+                        myMerchnantName = "";
                     }
                     try
                     {
@@ -967,12 +967,12 @@ namespace ShopzillaAPI
                 int iCountRecords= 0;
                 int iProductCount = 0;
                 int iPages = 0;
-                iProductCount = Convert.ToInt16(HttpContext.Current.Session["TotalProducts"].ToString());
+                iProductCount = Convert.ToInt32(HttpContext.Current.Session["TotalProducts"].ToString());
 				
 				    if(HttpContext.Current.Session["Start"] == null)
 					    HttpContext.Current.Session["Start"] = "1";
 
-				iStartNum = Convert.ToInt16(HttpContext.Current.Session["Start"].ToString());
+				iStartNum = Convert.ToInt32(HttpContext.Current.Session["Start"].ToString());
                 iCountRecords = Convert.ToInt16(HttpContext.Current.Session["Results"].ToString());
 
 				if(iStartNum + iCountRecords < iProductCount)
@@ -1031,6 +1031,7 @@ namespace ShopzillaAPI
             string findPath = Server.MapPath("Ads/rightpanelad.txt");
             StreamReader rd = File.OpenText(findPath);
             strTemp = rd.ReadToEnd();
+            rd.Close();
             RightPanelHtmlGeneric.InnerHtml = strTemp; 
 
             AdsPlaceHolder.Controls.Add(RightPanelHtmlGeneric);

@@ -183,7 +183,7 @@ namespace ShopzillaAPI
 
 
 
-            XmlTextReader xmlReader = new XmlTextReader(uri);
+            using XmlTextReader xmlReader = new XmlTextReader(uri);
             xmlReader.DtdProcessing = DtdProcessing.Ignore;
 
             MyReturn = "<table>";
@@ -256,7 +256,6 @@ namespace ShopzillaAPI
 
 
             }
-            xmlReader.Close();
 
             MyReturn  = MyReturn + "</table>";
 

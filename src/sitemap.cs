@@ -64,7 +64,7 @@ namespace ShopzillaAPI
                 string CategoryName = string.Empty;
 
 
-                XmlTextReader xmlTR = new XmlTextReader(ShopzillaURL);
+                using XmlTextReader xmlTR = new XmlTextReader(ShopzillaURL);
                 xmlTR.DtdProcessing = DtdProcessing.Ignore;
                 while (xmlTR.Read())
                 {
@@ -99,12 +99,11 @@ namespace ShopzillaAPI
 
                         url = "http://" +GlobalDef.WebSiteName+ "/ke~" + MainCategory + "~ca~"+CategoryID+".aspx";
 
-                        sitemap += @"<url><loc>" + url + "</loc><lastmod>" + System.DateTime.Now.ToString("yyyy-MM-dd") + @"</lastmod><changefreq>weekly</changefreq></url>";
+                        sitemap += @"<url><loc>" + System.Security.SecurityElement.Escape(url) + "</loc><lastmod>" + System.DateTime.Now.ToString("yyyy-MM-dd") + @"</lastmod><changefreq>weekly</changefreq></url>";
 
                         
                     }
                 }
-                xmlTR.Close();
 
 
 

@@ -16,7 +16,7 @@ INSERT INTO MetaTags VALUES ('Default', '%sitename% - compare prices', 'compare 
 INSERT INTO MetaTags VALUES ('Products', '%keyword% - compare prices at %sitename%', '%keyword%, best price', 'Compare %keyword% prices at %sitename%');
 INSERT INTO MetaTags VALUES ('Offers', '%keyword% offers at %sitename%', '%keyword%, offers, stores', '%description% - offers at %sitename%');
 
-INSERT INTO Pass VALUES ('admin123');
+INSERT INTO Pass VALUES ('uLTlpMtb8NFQKvpBfKDyKw==:djdLLczIZVNYVTgKjtDBvuv82rLAMmDV9CAkZzQXqkU=');
 
 INSERT INTO Misc VALUES (1, '127.0.0.1', 'site@localhost', 'owner@localhost');
 

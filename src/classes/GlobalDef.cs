@@ -7,7 +7,7 @@ namespace ShopzillaAPI.classes
 
 
         // Dynamic
-        public static string WebSiteName = HttpContext.Current.Request.Url.Host;
+        public static string WebSiteName { get { return HttpContext.Current.Request.Url.Host; } }
 
 
         // Authentication key issued by Shopzilla. This must be passed with every request.

@@ -37,6 +37,7 @@ namespace System.Data.OleDb
         public override void ChangeDatabase(string databaseName) { Inner.ChangeDatabase(databaseName); }
         public override void Open() { Inner.Open(); }
         public override void Close() { Inner.Close(); }
+        protected override void Dispose(bool disposing) { if (disposing) Inner.Dispose(); base.Dispose(disposing); }
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) { return Inner.BeginTransaction(isolationLevel); }
         protected override DbCommand CreateDbCommand() { return new OleDbCommand { Connection = this }; }
     }

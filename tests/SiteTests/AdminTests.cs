@@ -29,6 +29,7 @@ namespace SiteTests
             browser.Get("/login.aspx");
             Assert.Contains("Login Error, try again!", browser.Post("LoginButton", ("LoginNameTextBox", "admin"), ("PasswordTextBox", "wrong")));
             Assert.Equal("/admin.aspx", LoggedIn().Url.AbsolutePath);
+            Assert.DoesNotContain("admin123", Site.Sql("SELECT Pass FROM Pass"));
         }
 
         [Fact]
@@ -63,6 +64,23 @@ namespace SiteTests
             browser.Post("DeleteButton", ("NameDropDownList", deals));
             Assert.Equal("", Site.Sql("SELECT InnerHtml FROM Menu WHERE InnerHtml LIKE '%deal%'"));
             Assert.DoesNotContain("Deals", Menu(browser.Get("/")));
+            browser.Get("/admin.aspx");
+            browser.Post("MenuLinkButton");
+            browser.Post("DeleteButton", ("NameDropDownList", "0"));
+            Assert.Contains(">Electronics</a>", Menu(browser.Get("/")));
+
+            Site.Sql("CREATE TABLE MenuSaved AS SELECT * FROM Menu; DELETE FROM Menu");
+            try
+            {
+                browser.Get("/admin.aspx");
+                browser.Post("MenuLinkButton");
+                browser.Post("CreateButton", ("NameDropDownList", "0"), ("CategotyTextBox", "First"), ("UrlTextBox", "/ke~first.aspx"));
+                Assert.Equal("1|0|First|/ke~first.aspx", Site.Sql("SELECT * FROM Menu"));
+            }
+            finally
+            {
+                Site.Sql("DELETE FROM Menu; INSERT INTO Menu SELECT * FROM MenuSaved; DROP TABLE MenuSaved");
+            }
 
             browser.Get("/admin.aspx");
             browser.Post("MenuLinkButton");
@@ -130,6 +148,7 @@ namespace SiteTests
             Assert.Contains("New passwords mismatch!", browser.Post("PasswordSubmitButton", ("CurrentPasswordTextBox", "admin123"), ("NewPasswordTextBox", "a"), ("New2PasswordTextBox", "b")));
             Assert.Contains("Password updated!", browser.Post("PasswordSubmitButton", ("CurrentPasswordTextBox", "admin123"), ("NewPasswordTextBox", "s3cret"), ("New2PasswordTextBox", "s3cret")));
             Assert.Equal("/login.aspx", LoggedIn().Url.AbsolutePath);
+            Assert.DoesNotContain("s3cret", Site.Sql("SELECT Pass FROM Pass"));
             browser = LoggedIn("s3cret");
             Assert.Equal("/admin.aspx", browser.Url.AbsolutePath);
             browser.Post("PasswordButton");

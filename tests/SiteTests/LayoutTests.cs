@@ -11,7 +11,7 @@ namespace SiteTests
             var html = new Browser().Get("/");
             Assert.Contains("style=\"background-color:" + Site.Sql("SELECT PageBackColour FROM Theme") + ";\"", html);
             Assert.Contains(">Home &amp; Garden</a>", html);
-            Assert.Contains("<a href='/ke~Washers-Dryers~ca~18020000.aspx'>Washers & Dryers</a>", html);
+            Assert.Contains("<a href='/ke~Washers-Dryers~ca~18020000.aspx'>Washers &amp; Dryers</a>", html);
             Assert.Contains("<a href='/ke~Lighting~ca~12020000.aspx'>Lighting</a>", html);
             Assert.Matches("<a href='/cat~Electronics~cid~400000.aspx'>Electronics</a>\\s*<ul>\\s*<li><a href='/ke~Televisions~ca~401000.aspx'>Televisions</a>", html);
             Assert.Contains("href=\"/Controls/Menu/styles/blue/style.css\"", html);
@@ -44,6 +44,7 @@ namespace SiteTests
             Assert.DoesNotContain("Microwaves</a></strong>", html);
             html = new Browser().Get("/siteindex.aspx");
             Assert.Contains("<a href='/ke~Microwaves~ca~18030000.aspx'>Microwaves</a>", html);
+            Assert.Matches("<title>\\s*cat\\s*</title>", new Browser().Get("/cat~cat~cid~18000000.aspx"));
         }
 
         [Fact]

@@ -136,9 +136,9 @@ namespace ShopzillaAPI.Modules.Brands
         {
 
             int MyCals;
-            if (Convert.ToInt16(HttpContext.Current.Session["BrandsLastID"]) - 20 > 0)
+            if (Convert.ToInt16(HttpContext.Current.Session["BrandsLastID"]) - 19 > 0)
             {
-                MyCals = Convert.ToInt16(HttpContext.Current.Session["BrandsLastID"]) - 20;
+                MyCals = Convert.ToInt16(HttpContext.Current.Session["BrandsLastID"]) - 19;
             }
             else
             {
